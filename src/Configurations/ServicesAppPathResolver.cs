@@ -1,0 +1,6 @@
+namespace Amazon.Fuel.Configurations.Configuration
+{
+    public class ServicesAppPathResolver
+    {
+    }
+}
