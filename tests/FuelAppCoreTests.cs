@@ -92,11 +92,18 @@ namespace Amazon.Fuel.AppCore.Tests
         public void Start_WhenPostBuildComponentThrows_ReturnsItAndRecordsZeroAvailability()
         {
             var failure = new InvalidOperationException("component failed");
+            IMetricsPlugin failedMetrics = null;
 
-            Exception result = Start(builder => builder.RegisterInstance(new Startable(failure)).As<IStartablePostContainerBuild>());
+            Exception result = _core.TryStart(new LogCategory(), builder =>
+            {
+                builder.RegisterInstance(new Startable(failure)).As<IStartablePostContainerBuild>();
+                builder.RegisterBuildCallback(scope => failedMetrics = scope.Resolve<IMetricsPlugin>());
+            }, false);
 
             Assert.Same(failure, result);
-            _core.Container.Resolve<IMetricsPlugin>().FlushQueue();
+            // A started core gives the log file to read.
+            Assert.Null(Start());
+            failedMetrics.FlushQueue();
             string log = NewLog();
             Assert.Contains("\"Metric\":\"AutofacAvailability\",\"Value\":0", log);
             Assert.Contains("\"Metric\":\"Availability\",\"Value\":0", log);
